@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class timeEnable : MonoBehaviour {
+    public bool value;
+    public GameObject obj;
+    public float time;
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+    void Awake()
+    {
+        
+    }
+
+    public void ssss()
+    {
+        gameObject.SetActive(true);
+        // Sets obj to value after time seconds, even when obj is another object.
+        Invoke("inv", time);
+       
+    }
+
+    // Update is called once per frame
+    void Update () {
+	
+	}
+
+    void inv()
+    {
+        obj.SetActive(value);
+    }
+}
