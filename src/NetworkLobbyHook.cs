@@ -22,9 +22,9 @@ public class NetworkLobbyHook : LobbyHook
         // below throw.
         heroControl player = gamePlayer.GetComponent<heroControl>();
 
-		player.NetworkplayerName =  lobby.playerName;
-		player.Networkcolor =  lobby.playerColor;
-		player.NetworkTeam = lobby.Team;
+		player.playerName =  lobby.playerName;
+		player.color =  lobby.playerColor;
+		player.Team = lobby.Team;
 	}
 
 	public void kkCount(int val)

@@ -155,6 +155,7 @@ public class items : MonoBehaviour {
 		if(single.regeClickAble){
 			HealthArmor heAr = this.GetComponent<HealthArmor> ();
 			heAr.regeHealth = heAr.regeHealth + single.regeHealth;
+			regeHealth = single.regeHealth;
 			Invoke("regeHealthClick",single.regeSecHealt);
 		}
 		

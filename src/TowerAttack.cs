@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// marks a tower and its team
+public class TowerAttack : MonoBehaviour {
+	public int Team;
+}

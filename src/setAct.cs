@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class setAct : MonoBehaviour {
+	public void setAc(bool value) {
+		gameObject.SetActive(value);
+	}
+}
