@@ -8,8 +8,8 @@ public class attacking : NetworkBehaviour {
 	[SyncVar]public int healthRegeChance;//攻击恢复
 	public int stunChance;//晕眩机率
 	[SyncVar]public int criticalChance;//攻击暴击机率
-	public int criCounter=1;//用来计算要不要爆击
-	public int stuncounter=1;//用来计算要不要晕眩
+	public int criCounter=0;//用来计算要不要爆击
+	public int stuncounter=0;//用来计算要不要晕眩
 	private int criticalPer=6;//多少次
 	private int stunPer=7; //多少次
 	public GameObject attackBullet;//击飞出去的子弹
