@@ -30,6 +30,7 @@ public class creepsControl : NetworkBehaviour {
 			}
 			if(Vector3.Distance(transform.position,target.transform.position)>=cancelRange){//如果小兵到目标的距离大于等于cancelRange
 				target=null;
+				attack.target=null;
 				goTo(ochihTargets);//小兵就移动到当前路点
 
 			}
