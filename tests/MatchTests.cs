@@ -137,6 +137,7 @@ public class MatchTests {
 
 	[Fact]
 	public void LobbyButtonLabelReadsStartOrReady() {
+		Engine.Clear();
 		changeTxt label = Scene.make<changeTxt>("label");
 		label.tex = Scene.make<Text>("labelText");
 		label.startBtn();
