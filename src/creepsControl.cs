@@ -98,7 +98,6 @@ public class creepsControl : NetworkBehaviour {
 		if(other.tag=="hero"&&other.gameObject!=gameObject){//如果碰到的目标不是自己
 			if(other.gameObject.GetComponent<heroControl>()){//如果碰到的目标有heroControl这个脚本
 				if(other.gameObject.GetComponent<heroControl>().Team!=Team){//如果队伍不是自己
-					if(enteredHeros.Count>3)//并且最近碰到的目标者的数量大于三
 						enteredHeros.Remove(other.gameObject);
 				}
 			}

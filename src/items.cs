@@ -141,21 +141,24 @@ public class items : MonoBehaviour {
 				HealthArmor heAr = this.GetComponent<HealthArmor> ();
 				heAr.Maxhealth = heAr.Maxhealth + single.health;
 				heAr.health = heAr.health + single.health;
-				// Only the latest amount is stored, and the timed revert subtracts just that
-				// amount.
-				health = single.health;
+				// A new use adds to the stored amount and restarts the timer, whose revert takes
+				// back all of it.
+				health = health + single.health;
+				CancelInvoke("healthClick");
 				Invoke("healthClick",single.healthSec);
 		}
 			if(single.damageClick){
 				attacking atck = this.GetComponent<attacking> ();
 				atck.damage = atck.damage + single.damage;
-				damage = single.damage;
+				damage = damage + single.damage;
+				CancelInvoke("damageClick");
 				Invoke("damageClick",single.damageSecond);
 		}
 		if(single.regeClickAble){
 			HealthArmor heAr = this.GetComponent<HealthArmor> ();
 			heAr.regeHealth = heAr.regeHealth + single.regeHealth;
-			regeHealth = single.regeHealth;
+			regeHealth = regeHealth + single.regeHealth;
+			CancelInvoke("regeHealthClick");
 			Invoke("regeHealthClick",single.regeSecHealt);
 		}
 		
@@ -164,13 +167,15 @@ public class items : MonoBehaviour {
 			// The bonus is added through changeMs, but msClick reverts it by writing moveSpeed
 			// directly.
 			msm.changeMs(single.moveSp);
-			ms = single.moveSp;
+			ms = ms + single.moveSp;
+			CancelInvoke("msClick");
 			Invoke("msClick",single.msSec);
 		}
 		if(single.armorClick){
 			HealthArmor heAr = this.GetComponent<HealthArmor> ();
 			heAr.armor = heAr.armor + single.armor;
-			armor = single.armor;
+			armor = armor + single.armor;
+			CancelInvoke("armorClick");
 			Invoke("armorClick",single.armorSec);
 		}
 		if(single.clickDestroy){

@@ -112,6 +112,12 @@ public class ItemTests {
 		Assert.Equal(new float[] { 700, 75, 12, 9, 8 }, new float[] { ha.Maxhealth, at.damage, ha.regeHealth, hero.GetComponent<moveSpeedMovement>().moveSpeed, ha.armor });
 		Scene.Run(1);
 		Assert.Equal(new float[] { 600, 45, 2, 5, 3 }, new float[] { ha.Maxhealth, at.damage, ha.regeHealth, hero.GetComponent<moveSpeedMovement>().moveSpeed, ha.armor });
+		// used again before the first use is over: none of it stays
+		bag.itemClicked(potion);
+		Scene.Run(0.5f);
+		bag.itemClicked(potion);
+		Scene.Run(1.1f);
+		Assert.Equal(new float[] { 600, 45, 2, 5, 3 }, new float[] { ha.Maxhealth, at.damage, ha.regeHealth, hero.GetComponent<moveSpeedMovement>().moveSpeed, ha.armor });
 	}
 
 	[Fact]

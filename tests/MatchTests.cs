@@ -77,7 +77,7 @@ public class MatchTests {
 
 	[Fact]
 	public void CreepAttacksTheNearestEnemyAndDropsOneBeyondCancelRange() {
-		Match.start();
+		heroControl dire = Match.start()[1];
 		GameObject lane = Scene.make("lane", new Vector3(0, 0, -40));
 		creepsControl c = Scene.spawnCreep(Scene.radMelee, lane.transform.position, lane).GetComponent<creepsControl>();
 		GameObject far = dummy(new Vector3(0, 0, -30));
@@ -96,6 +96,16 @@ public class MatchTests {
 		Assert.Null(c.target);
 		Scene.Run(2);
 		Assert.Equal(lane.transform.position, c.transform.position);
+
+		// an enemy hero that walks in and out again is dropped for good
+		Match.place(dire, 3, -40);
+		Scene.Run(0.5f);
+		Assert.Same(dire.gameObject, c.target);
+		Match.place(dire, 0, -20);
+		Scene.Run(0.5f);
+		Assert.Null(c.target);
+		Engine.Frame(0.02f);
+		Assert.Null(c.target);
 	}
 
 	[Fact]
