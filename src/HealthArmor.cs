@@ -7,7 +7,7 @@ public class HealthArmor : NetworkBehaviour {
 
 	[SyncVar(hook="OnHealthChanged")]public float health;
 	[SyncVar(hook="OnMaxHealthChanged")]public float Maxhealth;
-	[SyncVar] public float armor;
+	[SyncVar(hook="OnArmorChanged")] public float armor;
 	[SyncVar] public float missChance;
 	[SyncVar] public float regeHealth;
 	[SyncVar] public GameObject attackHero;
@@ -62,7 +62,7 @@ public class HealthArmor : NetworkBehaviour {
 
 	void regePerSec() {
 		if (health <= Maxhealth) {
-			health = health + regeHealth;
+			health = Mathf.Min(health + regeHealth, Maxhealth);
 		} else {
 			health = Maxhealth;
 		}
@@ -104,6 +104,13 @@ public class HealthArmor : NetworkBehaviour {
 	void OnMaxHealthChanged(float value) {
 		Maxhealth = value;
 		healtSlider.maxValue = Maxhealth;
+	}
+
+	void OnArmorChanged(float value) {
+		armor = value;
+		if (isLocalPlayer && armortxt) {
+			armortxt.text = armor + "";
+		}
 	}
 
 	// -----------------         Health  regeneration     ---------
@@ -211,6 +218,8 @@ public class HealthArmor : NetworkBehaviour {
 
 	[Command]
 	void Cmdres () {
+		health = Maxhealth;
+		GetComponent<heroControl>().canCont = true;
 		Rpcres ();
 	}
 

@@ -159,7 +159,7 @@ public class heroSkillBullet :  NetworkBehaviour {
 		NetworkServer.Destroy (this.gameObject);
 	}
 
-	[Command]
+	[Server]
 	void CmdcrePar(){
 		GameObject pa = Instantiate(particle, this.transform.position, Quaternion.identity) as GameObject;
 		NetworkServer.Spawn (pa);

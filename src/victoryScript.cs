@@ -55,9 +55,9 @@ public class victoryScript : MonoBehaviour {
     {
         if (count < score)
         {
-            // Post-increment: the slider gets the old count and the text the new one, e.g. slider
-            // 0 with "score 1/50" on the first tick.
-            scoreAna.value = count++;
+            // Pre-increment: the slider and the text get the new count, e.g. slider 1 with
+            // "score 1/50" on the first tick.
+            scoreAna.value = ++count;
             scoreTxt.text = "score " + count + "/50";
             Invoke("increase", 0.025f);
         }
