@@ -104,10 +104,10 @@ public class heroSkillBullet :  NetworkBehaviour {
 			return;
 		}
 		if(target != null){
-			// The target must have HealthArmor and heroControl. The stun is always applied, even
-			// when stunTime is zero, and the slow only when it is positive.
+			// The target must have HealthArmor; only a hero is stunned. The stun is always applied,
+			// even when stunTime is zero, and the slow only when it is positive.
 			target.GetComponent<HealthArmor>().DeductHealth(damage, owner1,false);
-			target.GetComponent<heroControl>().stunStart(stunTime);
+			target.GetComponent<HealthArmor>().attackingStun(stunTime);
 			if(slow>0){
 				target.GetComponent<moveSpeedMovement>().slowStart(slow);
 			}

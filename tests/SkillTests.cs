@@ -64,6 +64,11 @@ public class SkillTests {
 		Assert.Equal(2.5f, dire.GetComponent<NavMeshAgent>().speed);
 		Assert.Null(cast());
 		Assert.NotNull(GameObject.Find("particle(Clone)"));
+		// a creep is hit once too
+		GameObject creep = Scene.spawnCreep(Scene.direMelee, new Vector3(6, 0, 30), Scene.direBase);
+		player.cast(0, player.transform.position, creep);
+		Scene.Run(0.5f);
+		Assert.Equal(200, creep.GetComponent<HealthArmor>().health);
 	}
 
 	[Fact]
