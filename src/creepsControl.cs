@@ -15,7 +15,7 @@ public class creepsControl : NetworkBehaviour {
 	// Use this for initialization
 	void Start () {
 		goTo (ochihTargets);
-		GameObject mini=Instantiate(miniMap,transform.position,Quaternion.identity)as GameObject;
+		GameObject mini=Instantiate(miniMap,transform.position,Quaternion.identity);
 		mini.name="mini";
 		mini.transform.parent=gameObject.transform;
 	}

@@ -69,7 +69,7 @@ public class heroControl : NetworkBehaviour {
 	// the player's cast order
 	public void cast(int skill, Vector3 point, GameObject target) {
 		if (!canCont) return;
-		GameObject bullet = Instantiate(skills[skill], point, Quaternion.identity) as GameObject;
+		GameObject bullet = Instantiate(skills[skill], point, Quaternion.identity);
 		heroSkillBullet hsb = bullet.GetComponent<heroSkillBullet>();
 		hsb.owner1 = gameObject;
 		hsb.target = target;

@@ -62,7 +62,7 @@ public class heroSkillBullet :  NetworkBehaviour {
 		// on later frames.
 		if (daga) {
 						if (target != null) {
-								Vector3 targetPosition = new Vector3 (target.transform.position.x, target.transform.position.y, target.transform.position.z);
+								Vector3 targetPosition = target.transform.position;
 								transform.position = Vector3.MoveTowards (transform.position, targetPosition, wSpeed);
 								if (Vector3.Distance (targetPosition, transform.position) < rangeOirtoh) {
 										if (!allType) {
@@ -83,7 +83,7 @@ public class heroSkillBullet :  NetworkBehaviour {
 						DestroyThis ();
 		} else if(!dawtBool){
 			if(target != null){
-				Vector3 targetPosition = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
+				Vector3 targetPosition = target.transform.position;
 				transform.position = Vector3.MoveTowards(transform.position, targetPosition, wSpeed);
 				// This hit test uses range with <=, while the homing hit above uses rangeOirtoh
 				// with <.
@@ -133,7 +133,6 @@ public class heroSkillBullet :  NetworkBehaviour {
 	/// </summary>
 	public void dawtalt(){
 		InvokeRepeating ("dawt", 0, 0.5f);
-		dawtCount = dawtCount;
 	}
 
 	[ServerCallback]
@@ -161,7 +160,7 @@ public class heroSkillBullet :  NetworkBehaviour {
 
 	[Server]
 	void CmdcrePar(){
-		GameObject pa = Instantiate(particle, this.transform.position, Quaternion.identity) as GameObject;
+		GameObject pa = Instantiate(particle, this.transform.position, Quaternion.identity);
 		NetworkServer.Spawn (pa);
 	}
 

@@ -65,7 +65,7 @@ public class item : MonoBehaviour {
 		}
 		Text cost = transform.GetChild(1).GetComponent<Text>();
 		if(cost != null){
-			cost.text = string.Concat(this.Cost);
+			cost.text = Cost + "";
 		}
 
 		Text info = transform.GetChild(2).GetComponent<Text>();

@@ -51,7 +51,7 @@ public class levelKillDead : NetworkBehaviour {
 	}
 
 	void showText(string text, Color color) {
-		GameObject txt = Instantiate(goldAddText, new Vector3(transform.position.x, transform.position.y + 8, transform.position.z), Quaternion.identity) as GameObject;
+		GameObject txt = Instantiate(goldAddText, new Vector3(transform.position.x, transform.position.y + 8, transform.position.z), Quaternion.identity);
 		txt.GetComponent<goldAddTextUp>().setText(text, color);
 	}
 }

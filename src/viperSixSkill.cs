@@ -21,9 +21,7 @@ public class viperSixSkill : NetworkBehaviour {
         // starts only once.
         if (disable.activeSelf)
         {
-            Vector3 target = new Vector3(skillBullet.target.transform.position.x,
-                skillBullet.target.transform.position.y,
-              skillBullet.target.transform.position.z);
+            Vector3 target = skillBullet.target.transform.position;
 
             transform.position = Vector3.MoveTowards(transform.position, target, step);
             if (Vector3.Distance(target, transform.position) < range)
