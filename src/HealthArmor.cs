@@ -69,16 +69,16 @@ public class HealthArmor : NetworkBehaviour {
 	}
 
 	// здоровье ---------------------
-	public void DeductHealth(int damage, GameObject attackHer, bool fure) {
-		if (attackHer != null || GetComponent<creepsControl>()) {
-			attackHero = attackHer;
+	public void DeductHealth(int damage, GameObject attacker, bool pure) {
+		if (attacker != null || GetComponent<creepsControl>()) {
+			attackHero = attacker;
 		}
 		
-		CmdHealthDed(damage, fure);
+		CmdHealthDed(damage, pure);
 	}
 
-	void CmdHealthDed(int damage, bool fure) {
-		if (fure) {
+	void CmdHealthDed(int damage, bool pure) {
+		if (pure) {
 			health = health - damage;
 		} else {
 			health = health - damage * (1 - 0.06f * armor / (1 + 0.06f * Mathf.Abs(armor))); // снижает получаемый урон от брони в процентах	
@@ -177,17 +177,17 @@ public class HealthArmor : NetworkBehaviour {
 			}
 			if (GetComponent<heroControl>()) level.CmdKill ();
 		} 
-		GameObject[] heroControls = GameObject.FindGameObjectsWithTag("hero");
-		foreach (GameObject heroControl in heroControls) {
-			if(Vector3.Distance(heroControl.transform.position, transform.position) < 20f && heroControl.GetComponent<heroControl>())
+		GameObject[] heroes = GameObject.FindGameObjectsWithTag("hero");
+		foreach (GameObject hero in heroes) {
+			if(Vector3.Distance(hero.transform.position, transform.position) < 20f && hero.GetComponent<heroControl>())
 			{
 				if (GetComponent<heroControl>()) {
-					if (heroControl.GetComponent<heroControl>().Team != GetComponent<heroControl>().Team) {
-						levelKillDead level = heroControl.GetComponent<levelKillDead>();
+					if (hero.GetComponent<heroControl>().Team != GetComponent<heroControl>().Team) {
+						levelKillDead level = hero.GetComponent<levelKillDead>();
 						level.CmdaddXp (xpAdd);
 					}
-				} else if (GetComponent<creepsControl>() && heroControl.GetComponent<heroControl>().Team != GetComponent<creepsControl>().Team) {  
-					levelKillDead level = heroControl.GetComponent<levelKillDead>();
+				} else if (GetComponent<creepsControl>() && hero.GetComponent<heroControl>().Team != GetComponent<creepsControl>().Team) {  
+					levelKillDead level = hero.GetComponent<levelKillDead>();
 					level.CmdaddXp (xpAdd);
 				}
 			}
@@ -266,16 +266,16 @@ public class HealthArmor : NetworkBehaviour {
 
 	[Command]
 	void Cmdblood() {
-		bllod ();
+		blood ();
 		Rpcblood ();
 	}
 
 	[ClientRpc]
 	void Rpcblood() {
-		bllod ();
+		blood ();
 	}
 
-	void bllod() { 
+	void blood() { 
 		//если герой идет не упал - то делаем
 		if (heroDetals[0].activeSelf && PlayerPrefs.GetInt("blood") != 0) { 
 			Instantiate (Blood, new Vector3(transform.position.x, 2.85f, transform.position.z), Quaternion.identity); 

@@ -14,8 +14,8 @@ public class change : NetworkBehaviour {
 	}
 	public void click(GameObject obj){//点击按钮
 		NetworkConnection conn =  obj.GetComponent<NetworkIdentity>().connectionToClient;//取得网络连接
-		GameObject cube = Instantiate (hero);//实例化出这个新角色
+		GameObject newHero = Instantiate (hero);//实例化出这个新角色
 		Destroy (obj);//摧毁原来的角色
-		NetworkServer.ReplacePlayerForConnection (conn, cube, 0);
+		NetworkServer.ReplacePlayerForConnection (conn, newHero, 0);
 	}
 }

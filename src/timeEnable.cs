@@ -14,11 +14,11 @@ public class timeEnable : MonoBehaviour {
         
     }
 
-    public void ssss()
+    public void startTimer()
     {
         gameObject.SetActive(true);
         // Sets obj to value after time seconds, even when obj is another object.
-        Invoke("inv", time);
+        Invoke("timeUp", time);
        
     }
 
@@ -27,7 +27,7 @@ public class timeEnable : MonoBehaviour {
 	
 	}
 
-    void inv()
+    void timeUp()
     {
         obj.SetActive(value);
     }

@@ -28,7 +28,7 @@ public class victoryScript : MonoBehaviour {
     {
         ads.OnDestroy();
         fade.startFaderVic();
-        ti.ssss();
+        ti.startTimer();
         scoreAna.value = 0;
         scoreTxt.text = "score 0";
         // Capped at 50 so the count-up never runs past the "/50" label.

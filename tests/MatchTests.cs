@@ -163,7 +163,7 @@ public class MatchTests {
 		te.gameObject.SetActive(false);
 		te.obj = Scene.make("other", new Vector3());
 		te.time = 0.5f;
-		te.ssss();
+		te.startTimer();
 		Assert.True(te.gameObject.activeSelf);
 		Scene.Run(0.4f);
 		Assert.True(te.obj.activeSelf);
