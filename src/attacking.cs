@@ -91,8 +91,8 @@ public class attacking : NetworkBehaviour {
 	[ClientRpc]
 	void RpcCri(int val){
 		if (isLocalPlayer) {//如果是本地玩家
-			GameObject goldAdd = Instantiate (GetComponent<levelKillDead>().goldAddText, new Vector3 (transform.position.x, transform.position.y + 8, transform.position.z),Quaternion.identity);//实例化出一个暴击数字
-			goldAdd.GetComponent<goldAddTextUp> ().setText (val+"", Color.red);//并且设置文字和颜色
+			GameObject critText = Instantiate (GetComponent<levelKillDead>().goldAddText, new Vector3 (transform.position.x, transform.position.y + 8, transform.position.z),Quaternion.identity);//实例化出一个暴击数字
+			critText.GetComponent<goldAddTextUp> ().setText (val+"", Color.red);//并且设置文字和颜色
 			Debug.Log ("asdasdadasdasdasdasdasdasdasdsadasd");//调试
 		}
 	}
